@@ -1,0 +1,141 @@
+using System;
+using System.Globalization;
+using System.Linq;
+
+namespace Obretec.Synchro.Model
+{
+    /// <summary>
+    /// First and Last are inclusive. An empty Last can stand for an open end; the ranges are never
+    /// checked for First &lt;= Last.
+    /// </summary>
+    public struct DateRange : IEquatable<DateRange>, IComparable<DateRange>
+    {
+        public DateRange(Date first, Date last)
+        {
+            First = first;
+            Last = last;
+        }
+
+        #region Attributes 
+
+        public Date First { get; }
+
+        public Date Last { get; }
+
+        #endregion
+
+        #region Methods
+
+        /// <summary>
+        /// For ranges that overlap, compares the end dates. Otherwise this range is newer when it
+        /// ends after the other one starts.
+        /// </summary>
+        public bool Newer(DateRange other) {
+            if (Overlap(this, other)) {
+                return Last.CompareTo(other.Last) > 0;
+            } else { 
+                return Last.CompareTo(other.First) > 0; 
+            }
+        }
+
+        public bool Equals(DateRange other)
+        {
+            return First.Equals(other.First) && Last.Equals(other.Last);
+        }
+
+        public override bool Equals(object obj)
+        {
+            return (obj is DateRange) && Equals((DateRange)obj);
+        }
+
+        public override int GetHashCode()
+        {
+            return HashCode.Combine(First, Last);
+        }
+
+        public override string ToString()
+        {
+            // To avoid "00:00:00" appended to the date in the short format    
+            DateTime dt = new DateTime(First.Year, First.Month, First.Day);
+            DateTime dtt = new DateTime(Last.Year, Last.Month, Last.Day);
+            string pattern = CultureInfo.CurrentCulture.DateTimeFormat.ShortDatePattern;
+            return dt.ToString(pattern) + " ~ " + dtt.ToString(pattern);
+        }
+
+        public bool Contains(Date date) {
+            bool flag = false;
+            // Both ends are inclusive: a range 2023-01-01 ~ 2023-12-31 contains 2023-12-31.
+            if (First.CompareTo(date) <= 0 && Last.CompareTo(date) >= 0) {
+                flag = true;
+            }
+            return flag;
+        }
+
+        #endregion
+
+        #region Functions
+
+        public static bool Overlap(DateRange a, DateRange b) {
+            // A range that is completely empty overlaps every other range.
+            if (a.First.CompareTo(new Date()) == 0 && a.Last.CompareTo(new Date()) == 0) {
+                return true;
+            }
+            if (b.First.CompareTo(new Date()) == 0 && b.Last.CompareTo(new Date()) == 0) {
+                return true;
+            }
+
+            // An empty Last is open-ended, so only its First is compared.
+            if (a.Last.CompareTo(new Date()) == 0) {
+                if (a.First.CompareTo(b.Last) > 0) {
+                    return false;
+                }
+            } else {
+                if (a.Last.CompareTo(b.First) < 0) {
+                    return false;
+                }
+            }
+
+            if (b.Last.CompareTo(new Date()) == 0) {
+                if (b.First.CompareTo(a.Last) > 0) {
+                    return false;
+                }
+            } else {
+                if (a.First.CompareTo(b.Last) > 0) {
+                    return false;
+                }
+            }
+            return true;
+        }
+
+        /// <summary>
+        /// The ranges produced are reversed, 31-12 first and 01-01 last.
+        /// </summary>
+        public static DateRange GenerateDate(int year)
+        {
+            Date last = new Date(year, 1, 1);
+            Date first = new Date(year, 12, 31);
+
+            return new DateRange(last, first);
+        }
+
+        #endregion
+
+        /// <summary>
+        /// Newer ranges sort first, so a sort is newest-first. The result is not guaranteed to be
+        /// antisymmetric for ranges that are reversed or open.
+        /// </summary>
+        public int CompareTo(DateRange date)
+        {
+            if (this.Equals(date)) // if both are the same object or all properties match, objects are equal
+            {
+                return 0; // objects are the same
+            }
+            if (this.Newer(date))
+            {
+                return -1;
+            }
+            return 1;
+        }
+    }
+
+}
