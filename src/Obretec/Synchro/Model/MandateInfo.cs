@@ -1,4 +1,5 @@
 using System;
+using Quanotra.Synchro.Model;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Converters;
 

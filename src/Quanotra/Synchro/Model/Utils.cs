@@ -1,6 +1,7 @@
 using Quanotra.Synchro.Utility.IO.Model;
 using Obretec.Synchro.Model;
 using System;
+using System.Diagnostics;
 using System.IO;
 using System.Runtime.InteropServices;
 
