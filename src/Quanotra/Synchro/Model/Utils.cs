@@ -66,9 +66,8 @@ namespace Quanotra.Synchro.Model
             }
             else
             {
-                string rootDrive = fileInfo.Directory.Root.ToString();
                 // Any volume under "/Volumes/" counts as network, external disks included.
-                if (rootDrive.StartsWith("/Volumes/"))
+                if (filePath.StartsWith("/Volumes/"))
                 {
                     Trace.WriteLine("----- SyncClient -> Path " + filePath + " is network on mac");
                     return true;
