@@ -52,6 +52,9 @@ namespace Synchro.Model.Tests
             Assert.True(DateRange.Overlap(year2023, openFrom2023));
             Assert.False(DateRange.Overlap(openFrom2024, year2023));
             Assert.False(DateRange.Overlap(year2023, openFrom2024));
+            Assert.True(DateRange.Overlap(openFrom2023, openFrom2024));
+            Assert.True(DateRange.Overlap(openFrom2024, openFrom2023));
+            Assert.EndsWith(" ~ ", openFrom2023.ToString());
         }
 
         [Fact]

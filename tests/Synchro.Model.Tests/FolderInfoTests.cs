@@ -55,5 +55,17 @@ namespace Synchro.Model.Tests
             Assert.Equal(new[] { "c", "b", "a", "d" }, added.Folders.Select(f => f.Id));
             Assert.Equal(new[] { "b", "a" }, machine.Folders.Select(f => f.Id));
         }
+
+        [Fact]
+        public void EqualFilesFoldersAndMachinesBuiltApartHashAlike()
+        {
+            Guid id = Guid.NewGuid();
+            MachineInfo Machine() => new MachineInfo(id, new[] { Folder("a", files: new FileInfo("Compta.ecc", 1, addEntries: new[] { new EccInfo(version: 1) })) }, "host");
+            MachineInfo a = Machine(), b = Machine();
+
+            Assert.Equal(a.Folders[0].Files[0].GetHashCode(), b.Folders[0].Files[0].GetHashCode());
+            Assert.Equal(a.Folders[0].GetHashCode(), b.Folders[0].GetHashCode());
+            Assert.Single(new[] { a, b }.Distinct());
+        }
     }
 }

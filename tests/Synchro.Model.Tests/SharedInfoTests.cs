@@ -91,6 +91,7 @@ namespace Synchro.Model.Tests
         {
             SharedInfo shared = Shared();
             Assert.Equal(shared, new SharedInfo(shared.Machines.Reverse(), shared.UserEmails));
+            Assert.Equal(shared.GetHashCode(), new SharedInfo(shared.Machines.Reverse(), shared.UserEmails).GetHashCode());
             Assert.NotEqual(
                 new SharedInfo(shared.Machines, new[] { "a@example.com", "b@example.com" }),
                 new SharedInfo(shared.Machines, new[] { "b@example.com", "a@example.com" }));

@@ -56,10 +56,11 @@ namespace Obretec.Synchro.Model
         public override string ToString()
         {
             // To avoid "00:00:00" appended to the date in the short format    
-            DateTime dt = new DateTime(First.Year, First.Month, First.Day);
-            DateTime dtt = new DateTime(Last.Year, Last.Month, Last.Day);
+            // An empty date, such as the open end of a range, prints as "" like Date.ToString.
             string pattern = CultureInfo.CurrentCulture.DateTimeFormat.ShortDatePattern;
-            return dt.ToString(pattern) + " ~ " + dtt.ToString(pattern);
+            string dt = First.IsEmpty ? "" : new DateTime(First.Year, First.Month, First.Day).ToString(pattern);
+            string dtt = Last.IsEmpty ? "" : new DateTime(Last.Year, Last.Month, Last.Day).ToString(pattern);
+            return dt + " ~ " + dtt;
         }
 
         public bool Contains(Date date) {
@@ -84,9 +85,9 @@ namespace Obretec.Synchro.Model
                 return true;
             }
 
-            // An empty Last is open-ended, so only its First is compared.
+            // An empty Last is open-ended, so only its First is compared; two open ends overlap.
             if (a.Last.CompareTo(new Date()) == 0) {
-                if (a.First.CompareTo(b.Last) > 0) {
+                if (!b.Last.IsEmpty && a.First.CompareTo(b.Last) > 0) {
                     return false;
                 }
             } else {
@@ -96,7 +97,7 @@ namespace Obretec.Synchro.Model
             }
 
             if (b.Last.CompareTo(new Date()) == 0) {
-                if (b.First.CompareTo(a.Last) > 0) {
+                if (!a.Last.IsEmpty && b.First.CompareTo(a.Last) > 0) {
                     return false;
                 }
             } else {

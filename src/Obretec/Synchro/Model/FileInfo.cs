@@ -210,15 +210,14 @@ namespace Obretec.Synchro.Model
         public override int GetHashCode()
         {
             var hash = new HashCode();
-            hash.Add(this.ItemName);
+            hash.Add(this.ItemName, StringComparer.CurrentCultureIgnoreCase);
             hash.Add(this.Crc32);
             hash.Add(this.SequenceId);
             hash.Add(this.Code);
             hash.Add(this.Index);
-            // The lists are hashed by reference. Two equal instances whose lists are separate but
-            // hold the same entries can therefore hash differently.
-            hash.Add(this.AddEntries);
-            hash.Add(this.RemoveEntries);
+            // The name is hashed ignoring case and the lists entry by entry, as Equals compares them.
+            hash.Add(this.AddEntries.Aggregate(0, (h, e) => HashCode.Combine(h, e)));
+            hash.Add(this.RemoveEntries.Aggregate(0, (h, e) => HashCode.Combine(h, e)));
             hash.Add(this.LastChanger);
             hash.Add(this.FileState);
             hash.Add(this.Version);

@@ -131,8 +131,7 @@ namespace Obretec.Synchro.Model
         }
 
         /// <summary>
-        /// Files is added as a list reference, so two equal folders holding distinct lists with the
-        /// same items can get different hash codes.
+        /// Files is hashed item by item, so equal folders holding distinct lists hash alike.
         /// </summary>
         public override int GetHashCode()
         {
@@ -143,7 +142,7 @@ namespace Obretec.Synchro.Model
             hashCode.Add (FileName);
             hashCode.Add (Id);
             hashCode.Add (PathId);
-            hashCode.Add ((IReadOnlyList<FileInfo>) Files);
+            hashCode.Add (Files.Aggregate (0, (h, f) => HashCode.Combine (h, f)));
             hashCode.Add (AttachState);
             hashCode.Add (Archived);
             return hashCode.ToHashCode ();

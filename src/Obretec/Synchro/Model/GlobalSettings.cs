@@ -76,8 +76,14 @@ namespace Obretec.Synchro.Model
             List<string> lines = new List<string>();
             lines.Add ($"{prefix}{this.machineGuid}");
             IFileWriter fileWriter = this.FileSystem.CreateWriter (path);
-            await fileWriter.WriteLines (lines, autoFlush: false, encoding: null).ConfigureAwait(false);
-            await fileWriter.FlushAndClose().ConfigureAwait(false);
+            try
+            {
+                await fileWriter.WriteLines (lines, autoFlush: false, encoding: null).ConfigureAwait(false);
+            }
+            finally
+            {
+                await fileWriter.FlushAndClose().ConfigureAwait(false);
+            }
             // Clears attributes such as read-only or hidden so later writes to the file can
             // succeed.
             File.SetAttributes (path, FileAttributes.Normal);

@@ -36,7 +36,7 @@ namespace Obretec.Synchro.Model
 
 		private static string ComputeHash(byte[] objectAsBytes)
 		{
-			MD5 md5 = MD5.Create();
+			using MD5 md5 = MD5.Create();
 			try
 			{
 				byte[] result = md5.ComputeHash(objectAsBytes);

@@ -176,10 +176,10 @@ namespace Obretec.Synchro.Model
         }
 
         /// <summary>
-        /// Hashes the list references, so equal instances built from distinct lists can get
-        /// different hash codes.
+        /// Hashes the lists item by item, machines in identifier order as Equals compares them, so
+        /// equal instances built from distinct lists hash alike.
         /// </summary>
-        public override int GetHashCode() => HashCode.Combine(HashCode.Combine(this.Machines), HashCode.Combine(UserEmails));
+        public override int GetHashCode() => HashCode.Combine(this.Machines.OrderBy (m => m.MachineId).Aggregate(0, (h, m) => HashCode.Combine(h, m)), UserEmails.Aggregate(0, (h, e) => HashCode.Combine(h, e)));
 
         public bool Equals (SharedInfo other)
         {
