@@ -24,7 +24,7 @@ namespace Obretec.Synchro.Model
         /// </summary>
         public ConnectionInfo GenerateKey()
         {
-            using var rng = RandomNumberGenerator.Create();
+            var rng = RandomNumberGenerator.Create();
             var key = new byte[32];
             rng.GetBytes(key);
             string cryptokey = Convert.ToBase64String(key);
