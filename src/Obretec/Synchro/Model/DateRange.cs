@@ -58,8 +58,8 @@ namespace Obretec.Synchro.Model
             // To avoid "00:00:00" appended to the date in the short format    
             // An empty date, such as the open end of a range, prints as "" like Date.ToString.
             string pattern = CultureInfo.CurrentCulture.DateTimeFormat.ShortDatePattern;
-            string dt = First.IsEmpty ? "" : new DateTime(First.Year, First.Month, First.Day).ToString(pattern);
-            string dtt = Last.IsEmpty ? "" : new DateTime(Last.Year, Last.Month, Last.Day).ToString(pattern);
+            string dt = First.IsEmpty ? "" : First.DateTime.ToString(pattern);
+            string dtt = Last.IsEmpty ? "" : Last.DateTime.ToString(pattern);
             return dt + " ~ " + dtt;
         }
 

@@ -216,8 +216,8 @@ namespace Obretec.Synchro.Model
             hash.Add(this.Code);
             hash.Add(this.Index);
             // The name is hashed ignoring case and the lists entry by entry, as Equals compares them.
-            hash.Add(this.AddEntries.Aggregate(0, (h, e) => HashCode.Combine(h, e)));
-            hash.Add(this.RemoveEntries.Aggregate(0, (h, e) => HashCode.Combine(h, e)));
+            hash.Add(ItemHash.Of(this.AddEntries));
+            hash.Add(ItemHash.Of(this.RemoveEntries));
             hash.Add(this.LastChanger);
             hash.Add(this.FileState);
             hash.Add(this.Version);

@@ -142,7 +142,7 @@ namespace Obretec.Synchro.Model
             hashCode.Add (FileName);
             hashCode.Add (Id);
             hashCode.Add (PathId);
-            hashCode.Add (Files.Aggregate (0, (h, f) => HashCode.Combine (h, f)));
+            hashCode.Add (ItemHash.Of (Files));
             hashCode.Add (AttachState);
             hashCode.Add (Archived);
             return hashCode.ToHashCode ();

@@ -85,7 +85,7 @@ namespace Obretec.Synchro.Model
         /// <summary>
         /// Folders is hashed item by item, so equal machines with distinct folder lists hash alike.
         /// </summary>
-        public override int GetHashCode() => HashCode.Combine(this.MachineId, this.Folders.Aggregate(0, (h, f) => HashCode.Combine(h, f)), this.HostName);
+        public override int GetHashCode() => HashCode.Combine(this.MachineId, ItemHash.Of(this.Folders), this.HostName);
 
         /// <summary>
         /// The added folder is put into its place in the DateRange order when With builds the new

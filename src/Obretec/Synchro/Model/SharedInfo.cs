@@ -179,7 +179,7 @@ namespace Obretec.Synchro.Model
         /// Hashes the lists item by item, machines in identifier order as Equals compares them, so
         /// equal instances built from distinct lists hash alike.
         /// </summary>
-        public override int GetHashCode() => HashCode.Combine(this.Machines.OrderBy (m => m.MachineId).Aggregate(0, (h, m) => HashCode.Combine(h, m)), UserEmails.Aggregate(0, (h, e) => HashCode.Combine(h, e)));
+        public override int GetHashCode() => HashCode.Combine(ItemHash.Of(this.Machines.OrderBy (m => m.MachineId)), ItemHash.Of(UserEmails));
 
         public bool Equals (SharedInfo other)
         {
