@@ -52,7 +52,7 @@ namespace Obretec.Synchro.Model
 
         public override int GetHashCode()
         {
-            return HashCode.Combine(Year, Month, Day); ;
+            return HashCode.Combine(Year, Month, Day);
         }
 
         public override string ToString()

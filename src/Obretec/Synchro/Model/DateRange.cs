@@ -58,9 +58,9 @@ namespace Obretec.Synchro.Model
             // To avoid "00:00:00" appended to the date in the short format    
             // An empty date, such as the open end of a range, prints as "" like Date.ToString.
             string pattern = CultureInfo.CurrentCulture.DateTimeFormat.ShortDatePattern;
-            string dt = First.IsEmpty ? "" : First.DateTime.ToString(pattern);
-            string dtt = Last.IsEmpty ? "" : Last.DateTime.ToString(pattern);
-            return dt + " ~ " + dtt;
+            string first = First.IsEmpty ? "" : First.DateTime.ToString(pattern);
+            string last = Last.IsEmpty ? "" : Last.DateTime.ToString(pattern);
+            return first + " ~ " + last;
         }
 
         public bool Contains(Date date) {
@@ -78,15 +78,15 @@ namespace Obretec.Synchro.Model
 
         public static bool Overlap(DateRange a, DateRange b) {
             // A range that is completely empty overlaps every other range.
-            if (a.First.CompareTo(new Date()) == 0 && a.Last.CompareTo(new Date()) == 0) {
+            if (a.First.CompareTo(Date.Empty) == 0 && a.Last.CompareTo(Date.Empty) == 0) {
                 return true;
             }
-            if (b.First.CompareTo(new Date()) == 0 && b.Last.CompareTo(new Date()) == 0) {
+            if (b.First.CompareTo(Date.Empty) == 0 && b.Last.CompareTo(Date.Empty) == 0) {
                 return true;
             }
 
             // An empty Last is open-ended, so only its First is compared; two open ends overlap.
-            if (a.Last.CompareTo(new Date()) == 0) {
+            if (a.Last.CompareTo(Date.Empty) == 0) {
                 if (!b.Last.IsEmpty && a.First.CompareTo(b.Last) > 0) {
                     return false;
                 }
@@ -96,7 +96,7 @@ namespace Obretec.Synchro.Model
                 }
             }
 
-            if (b.Last.CompareTo(new Date()) == 0) {
+            if (b.Last.CompareTo(Date.Empty) == 0) {
                 if (!a.Last.IsEmpty && b.First.CompareTo(a.Last) > 0) {
                     return false;
                 }
@@ -109,14 +109,14 @@ namespace Obretec.Synchro.Model
         }
 
         /// <summary>
-        /// The ranges produced are reversed, 31-12 first and 01-01 last.
+        /// The range of the whole year, 01-01 first and 31-12 last.
         /// </summary>
         public static DateRange GenerateDate(int year)
         {
-            Date last = new Date(year, 1, 1);
-            Date first = new Date(year, 12, 31);
+            Date first = new Date(year, 1, 1);
+            Date last = new Date(year, 12, 31);
 
-            return new DateRange(last, first);
+            return new DateRange(first, last);
         }
 
         #endregion
@@ -125,13 +125,13 @@ namespace Obretec.Synchro.Model
         /// Newer ranges sort first, so a sort is newest-first. The result is not guaranteed to be
         /// antisymmetric for ranges that are reversed or open.
         /// </summary>
-        public int CompareTo(DateRange date)
+        public int CompareTo(DateRange other)
         {
-            if (this.Equals(date)) // if both are the same object or all properties match, objects are equal
+            if (this.Equals(other)) // if both are the same object or all properties match, objects are equal
             {
                 return 0; // objects are the same
             }
-            if (this.Newer(date))
+            if (this.Newer(other))
             {
                 return -1;
             }
