@@ -71,7 +71,7 @@ namespace Obretec.Synchro.Model
             return this.machineGuid;
         }
 
-        async Task SaveMachineId(object prefix, string path)
+        async Task SaveMachineId(string prefix, string path)
         {
             List<string> lines = new List<string>();
             lines.Add ($"{prefix}{this.machineGuid}");
@@ -92,10 +92,10 @@ namespace Obretec.Synchro.Model
         async Task<Guid> LoadMachineId(string prefix, string path)
         {
             IFileReader fileReader = this.FileSystem.CreateReader (path);
-            IEnumerable<string> lines1 = await fileReader.ReadLines (encoding: null).ConfigureAwait(false);
+            IEnumerable<string> lines = await fileReader.ReadLines (encoding: null).ConfigureAwait(false);
             // Only the first line starting with the prefix counts; later matching lines are
             // ignored.
-            string? idLine = lines1.Where (l => l.StartsWith (prefix)).FirstOrDefault ();
+            string? idLine = lines.Where (l => l.StartsWith (prefix)).FirstOrDefault ();
             if (idLine != null)
             {
                 // Throws FormatException for a malformed Guid, which Load catches and replaces

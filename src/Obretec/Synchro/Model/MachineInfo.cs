@@ -37,9 +37,9 @@ namespace Obretec.Synchro.Model
         {
             MachineId = machineId;
             HostName = Environment.MachineName;
-            var process = new List<FolderInfo>() { folder };
+            var folders = new List<FolderInfo>() { folder };
 
-            this.folders = process
+            this.folders = folders
                 .OrderBy((f) => f.DateRange)
                 .ToImmutableList<FolderInfo>();
         }

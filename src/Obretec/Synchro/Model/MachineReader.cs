@@ -22,7 +22,7 @@ namespace Obretec.Synchro.Model
             // Blocks on the load so the constructor only returns with an identifier set; the load
             // runs inside Task.Run with ConfigureAwait(false), so this wait does not rely on the
             // caller's synchronization context.
-            Guid machineIdTest = this.GetMachineId().Result;
+            this.GetMachineId().Wait();
         }
 
         public Guid MachineId
