@@ -29,8 +29,8 @@ namespace Obretec.Synchro.Model
                 {
                     if (match.Groups.Count >= 2)
                     {
-                        string renamedFacName = match.Groups[1].Value + extension;
-                        return renamedFacName;
+                        string mainFileName = match.Groups[1].Value + extension;
+                        return mainFileName;
                     }
                 }
             }

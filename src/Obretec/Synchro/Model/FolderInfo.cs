@@ -210,7 +210,7 @@ namespace Obretec.Synchro.Model
             string fileNameN = fileName ?? this.FileName;
             string idN = id ?? this.Id;
             string pathIdN = pathId ?? this.PathId;
-            DateRange newDataRageN = dateRange.Equals (default (DateRange)) ? DateRange : dateRange;
+            DateRange dateRangeN = dateRange.Equals (default (DateRange)) ? DateRange : dateRange;
 
             // ProcessorType, AttachState and Archived cannot change here, so they are left out of
             // this no-change check.
@@ -221,14 +221,14 @@ namespace Obretec.Synchro.Model
                 && fileNameN == this.FileName
                 && idN == this.Id
                 && pathIdN == this.PathId
-                && newDataRageN.Equals (this.DateRange)
+                && dateRangeN.Equals (this.DateRange)
             )
             {
                 return this;
             }
             else
             {
-                return new FolderInfo (this.ProcessorType, pathN, filesN, fileNameN, idN, pathIdN, newDataRageN, AttachState, Archived);
+                return new FolderInfo (this.ProcessorType, pathN, filesN, fileNameN, idN, pathIdN, dateRangeN, AttachState, Archived);
             }
         }
 

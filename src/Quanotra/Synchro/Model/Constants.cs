@@ -28,9 +28,9 @@ namespace Quanotra.Synchro.Model
             return "#BACKUP\t" + title + "|%1.crb|%1.ecb/n";
         }
 
-        public static string CrxBackup(string crbPath)
+        public static string CrxBackup(string crxPath)
         {
-            string title = System.IO.Path.GetFileNameWithoutExtension(crbPath).Split("(")[0].Trim();
+            string title = System.IO.Path.GetFileNameWithoutExtension(crxPath).Split("(")[0].Trim();
             return "#BACKUP\t" + title + "|%1.crx|%1.ecx/n";
         }
 
